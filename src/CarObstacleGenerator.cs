@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+public class CarObstacleGenerator : MonoBehaviour
+{
+    public Transform[] StartPos;
+    public GameObject[] cars;
+    void Start()
+    {
+        StartCoroutine(CR_CreateVehilces());
+        
+    }
+    public void CreateCar()
+    {
+        // Integer Random.Range excludes its upper bound, so every start point can be picked; an
+        // empty array throws.
+        Transform temp = StartPos[Random.Range(0, StartPos.Length)].transform;
+       GameObject t = (GameObject)Instantiate(cars[Random.Range(0, cars.Length)], temp.position, Quaternion.identity);
+        t.transform.eulerAngles = new Vector3(-90, 0, 0);
+        t.transform.eulerAngles = temp.eulerAngles;
+
+    }
+    /// <summary>
+    /// Spawns one car every half second for as long as this component runs; each pass starts the
+    /// next pass.
+    /// </summary>
+    IEnumerator CR_CreateVehilces()
+    {
+        yield return new WaitForSeconds(0.5f);
+        CreateCar();
+        StartCoroutine(CR_CreateVehilces());
+    }
+
+}
