@@ -52,11 +52,11 @@ public class LevelSelectionManager : MonoBehaviour {
 			menuItemLocation.localScale = buttonPrefabLocation.localScale;
 
 			Text text = newItem.GetComponentInChildren<Text>();
-			// Label and levelNumber count from 1 on each call, whatever startFrom is.
+			// The label counts from 1 on each call; levelNumber is the level the button loads.
 			text.text = (itterator + 1).ToString();
 			LevelButton button = newItem.GetComponent<LevelButton>();
 			Debug.Log(button);
-			button.levelNumber = itterator + 1;
+			button.levelNumber = i + 1;
 			// assign a listener
 			AddLevelButtonEvent(newItem.GetComponent<Button>(), i+1);
 

@@ -11,8 +11,8 @@ public class StarScoreManager : MonoBehaviour {
         int sum = 0;
 
         for (int i = from; i < too; i++) {
-            var score = Singleton<SaveAndLoad>.Instance.GetScoreForLevel(i+2);
-            var scoreMax = Singleton<SaveAndLoad>.Instance.GetScoreMaxForLevel(i+2);
+            var score = Singleton<SaveAndLoad>.Instance.GetScoreForLevel(i+1);
+            var scoreMax = Singleton<SaveAndLoad>.Instance.GetScoreMaxForLevel(i+1);
             
             var starAmount = CalculateStars(score, scoreMax);
             Transform[] allTransforms = levelSelectionManager.levelButtons[i].transform.GetComponentsInChildren<Transform>();
@@ -28,7 +28,7 @@ public class StarScoreManager : MonoBehaviour {
             }
 
             UpdateStarsUI(starsToOperateOn, starAmount);
-            sum +=  scoreMax; 
+            sum +=  starAmount; 
             Debug.Log(sum + "And score is " + scoreMax);
         }
         Debug.Log(sum);
