@@ -5,13 +5,13 @@ using System.Collections.Generic;
 [Serializable]
 public class Games
 {
-    public List<GameInfo> games = new List<GameInfo>();
+	public List<GameInfo> games = new List<GameInfo>();
 }
 
 [Serializable]
 public class GameInfo
 {
-    public string bundleID;
-    public string rateMeURL;
-    public int amountOfPlaysBeforeShowing;
+	public string bundleID;
+	public string rateMeURL;
+	public int amountOfPlaysBeforeShowing;
 }

@@ -7,232 +7,218 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine.Events;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Object
 {
-    public class Object
-    {
-        public virtual string name { get; set; }
+	internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+	public virtual string name { get; set; }
 
-        public override string ToString() => name + " (" + GetType().Name + ")";
+	// Copies the hierarchy; references into it point at the copies, and each copy starts fresh.
+	public static Object Instantiate(Object original)
+	{
+		var map = new Dictionary<Object, Object>();
+		var copy = Copy((GameObject)original, map);
+		foreach (var made in map.Values)
+			for (var type = made.GetType(); type != typeof(Object); type = type.BaseType)
+				foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
+				{
+					var value = field.GetValue(made);
+					if (value is UnityEvent) field.SetValue(made, new UnityEvent());
+					else if (value is Object o && map.TryGetValue(o, out var mapped)) field.SetValue(made, mapped);
+				}
+		copy.name = original.name + "(Clone)";
+		copy.transform.parent = null;
+		GameObject.Wake(copy);
+		return copy;
+	}
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var source = original as GameObject ?? (original as Component).gameObject;
-            var map = new Dictionary<Object, Object>();
-            var copy = Copy(source, map);
-            foreach (var (old, made) in map)
-                for (var type = made.GetType(); type != typeof(Object); type = type.BaseType)
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        var value = field.GetValue(made);
-                        if (value is UnityEvent) field.SetValue(made, new UnityEvent());
-                        else if (value is Object o && map.TryGetValue(o, out var mapped)) field.SetValue(made, mapped);
-                    }
-            copy.name = source.name + "(Clone)";
-            copy.transform.parent = null;
-            GameObject.Wake(copy);
-            return (T)map[original];
-        }
+	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	{
+		var copy = (GameObject)Instantiate(original);
+		copy.transform.position = position;
+		return copy;
+	}
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = Instantiate(original);
-            (copy as GameObject ?? (copy as Component).gameObject).transform.position = position;
-            return copy;
-        }
+	static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
+	{
+		var copy = (GameObject)(map[source] = (Object)source.MemberwiseClone());
+		copy.components = source.components.Select(c => (Component)(map[c] = (Object)c.MemberwiseClone())).ToList();
+		foreach (var behaviour in copy.components.OfType<MonoBehaviour>()) behaviour.awoken = behaviour.started = false;
+		copy.transform = (Transform)map[source.transform];
+		copy.transform.children = source.transform.children.Select(child => Copy(child.gameObject, map).transform).ToList();
+		GameObject.all.Add(copy);
+		return copy;
+	}
 
-        static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
-        {
-            var copy = (GameObject)source.MemberwiseClone();
-            map[source] = copy;
-            copy.components = source.components.Select(c => (Component)(map[c] = (Object)c.MemberwiseClone())).ToList();
-            foreach (var behaviour in copy.components.OfType<MonoBehaviour>())
-                behaviour.awoken = behaviour.started = false;
-            copy.transform.children = source.transform.children.Select(child => Copy(child.gameObject, map).transform).ToList();
-            GameObject.all.Add(copy);
-            return copy;
-        }
+	public static void DestroyImmediate(Object obj)
+	{
+		if (obj is not GameObject go) return;
+		go.transform.SetParent(null);
+		GameObject.all.Remove(go);
+		MonoBehaviour.coroutines.RemoveAll(c => c.owner.gameObject == go);
+		foreach (var child in go.transform.children.ToArray()) DestroyImmediate(child.gameObject);
+	}
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj is Component component) component.gameObject.components.Remove(component);
-            if (obj is not GameObject go) return;
-            go.transform.SetParent(null);
-            foreach (var t in go.GetComponentsInChildren<Transform>(true))
-            {
-                GameObject.all.Remove(t.gameObject);
-                MonoBehaviour.coroutines.RemoveAll(c => c.owner.gameObject == t.gameObject);
-            }
-        }
+	public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+	public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+	public static T[] FindObjectsOfType<T>() where T : Object =>
+		GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+}
 
-        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? (target as Component).gameObject).kept = true;
+public class GameObject : Object
+{
+	internal static List<GameObject> all = new List<GameObject>();
+	internal List<Component> components = new List<Component>();
+	internal bool kept;
+	public string tag = "Untagged";
+	public Transform transform;
+	public bool activeSelf { get; private set; } = true;
+	public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+	public GameObject(string name, params Type[] components)
+	{
+		this.name = name;
+		transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
+		transform.gameObject = this;
+		this.components.Add(transform);
+		all.Add(this);
+		foreach (var type in components.Except(new[] { typeof(RectTransform) })) AddComponent(type);
+	}
 
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-    }
+	public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-    public class GameObject : Object
-    {
-        internal static List<GameObject> all = new List<GameObject>();
-        internal List<Component> components = new List<Component>();
-        internal bool kept;
-        public string tag = "Untagged";
-        public Transform transform;
-        public bool activeSelf { get; private set; } = true;
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+	public void SetActive(bool value)
+	{
+		activeSelf = value;
+		Wake(this);
+	}
 
-        public GameObject(string name, params Type[] components)
-        {
-            this.name = name;
-            transform = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
-            transform.gameObject = this;
-            this.components.Add(transform);
-            all.Add(this);
-            foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                AddComponent(type);
-        }
+	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+	public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+	public T[] GetComponentsInChildren<T>() => activeInHierarchy
+		? components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray() : new T[0];
 
-        public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-            Wake(this);
-        }
+	public Component AddComponent(Type type)
+	{
+		var component = (Component)Activator.CreateInstance(type);
+		component.gameObject = this;
+		components.Add(component);
+		Wake(this);
+		return component;
+	}
 
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+	// Awake runs once for each behaviour, when its object is first active in the hierarchy.
+	internal static void Wake(GameObject go)
+	{
+		if (!go.activeInHierarchy) return;
+		foreach (var behaviour in go.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToArray())
+		{
+			behaviour.awoken = true;
+			behaviour.Call("Awake");
+		}
+		foreach (var child in go.transform.children.ToArray()) Wake(child.gameObject);
+	}
+}
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            includeInactive || activeInHierarchy
-                ? components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray()
-                : new T[0];
+public class Component : Object
+{
+	public GameObject gameObject;
+	public Transform transform => gameObject.transform;
+	public override string name { get => gameObject.name; set => gameObject.name = value; }
+	public string tag => gameObject.tag;
+	public T GetComponent<T>() => gameObject.GetComponent<T>();
+	public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+	public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+}
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+public class Transform : Component
+{
+	public Transform parent;
+	internal List<Transform> children = new List<Transform>();
+	public Vector3 localPosition, eulerAngles, localScale = new Vector3(1, 1, 1);
 
-        public Component AddComponent(Type type)
-        {
-            var component = (Component)Activator.CreateInstance(type);
-            component.gameObject = this;
-            components.Add(component);
-            Wake(this);
-            return component;
-        }
+	public Vector3 position
+	{
+		get => parent == null ? localPosition : parent.position + localPosition;
+		set => localPosition = parent == null ? value : value - parent.position;
+	}
 
-        // Awake runs once for each behaviour whose object is active in the hierarchy.
-        internal static void Wake(GameObject go)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (var behaviour in go.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToArray())
-            {
-                behaviour.awoken = true;
-                behaviour.Call("Awake");
-            }
-            foreach (var child in go.transform.children.ToArray()) Wake(child.gameObject);
-        }
-    }
+	public int childCount => children.Count;
+	public Transform GetChild(int index) => children[index];
+	public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
-    public class Component : Object
-    {
-        public GameObject gameObject;
-        public Transform transform => gameObject.transform;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-    }
+	public void SetParent(Transform newParent)
+	{
+		var world = position;
+		parent?.children.Remove(this);
+		parent = newParent;
+		newParent?.children.Add(this);
+		position = world;
+	}
 
-    public class Transform : Component
-    {
-        public Transform parent;
-        internal List<Transform> children = new List<Transform>();
-        public Vector3 localPosition, eulerAngles, localScale = new Vector3(1, 1, 1);
+	public void Rotate(float x, float y, float z) => eulerAngles = new Vector3((eulerAngles.x + x) % 360, (eulerAngles.y + y) % 360, (eulerAngles.z + z) % 360);
+}
 
-        public Vector3 position
-        {
-            get => parent == null ? localPosition : parent.position + localPosition;
-            set => localPosition = parent == null ? value : value - parent.position;
-        }
+public class RectTransform : Transform { }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
+public class Behaviour : Component
+{
+	public bool enabled = true;
+}
 
-        public void SetParent(Transform newParent)
-        {
-            var kept = position;
-            parent?.children.Remove(this);
-            parent = newParent;
-            newParent?.children.Add(this);
-            position = kept;
-        }
+public sealed class Coroutine
+{
+	internal MonoBehaviour owner;
+	internal IEnumerator routine;
+	internal float resumeAt;
+	internal int frame;
+}
 
-        public void Rotate(float x, float y, float z) =>
-            eulerAngles = new Vector3((eulerAngles.x + x) % 360, (eulerAngles.y + y) % 360, (eulerAngles.z + z) % 360);
-    }
+public sealed class WaitForSeconds
+{
+	internal float seconds;
+	public WaitForSeconds(float seconds) => this.seconds = seconds;
+}
 
-    public class RectTransform : Transform { }
+public class MonoBehaviour : Behaviour
+{
+	internal static List<Coroutine> coroutines = new List<Coroutine>();
+	internal bool awoken, started;
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+	internal object Call(string method) => GetType().GetMethod(method, Members)
+		?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 
-    public sealed class Coroutine
-    {
-        internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal float resumeAt;
-        internal int frame;
-    }
+	public Coroutine StartCoroutine(IEnumerator routine)
+	{
+		var coroutine = new Coroutine { owner = this, routine = routine };
+		if (Step(coroutine)) coroutines.Add(coroutine);
+		return coroutine;
+	}
 
-    public class MonoBehaviour : Behaviour
-    {
-        internal static List<Coroutine> coroutines = new List<Coroutine>();
-        internal bool awoken, started;
+	// Runs the routine to its next yield: a WaitForSeconds goes on after that much scaled time, the rest next frame.
+	static bool Step(Coroutine c)
+	{
+		if (!c.routine.MoveNext()) return false;
+		c.frame = Time.frameCount;
+		c.resumeAt = Time.time + (c.routine.Current is WaitForSeconds wait ? wait.seconds : 0);
+		return true;
+	}
 
-        internal object Call(string method) =>
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            var coroutine = new Coroutine { owner = this, routine = routine };
-            if (Step(coroutine)) coroutines.Add(coroutine);
-            return coroutine;
-        }
-
-        // Runs the routine to its next yield and notes when it may go on.
-        static bool Step(Coroutine c)
-        {
-            if (!c.routine.MoveNext()) return false;
-            c.frame = Time.frameCount;
-            c.resumeAt = Time.time + (c.routine.Current is WaitForSeconds wait ? wait.seconds : 0);
-            return true;
-        }
-
-        // One frame: Start where it has not run, Update, then the coroutines that are due.
-        internal static void Frame()
-        {
-            var behaviours = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
-            foreach (var b in behaviours.Where(b => b.enabled && !b.started))
-            {
-                b.started = true;
-                if (b.Call("Start") is IEnumerator routine) b.StartCoroutine(routine);
-            }
-            foreach (var b in behaviours.Where(b => b.enabled)) b.Call("Update");
-            foreach (var c in coroutines.ToArray())
-                if (c.frame < Time.frameCount && c.resumeAt <= Time.time && c.owner.gameObject.activeInHierarchy && !Step(c))
-                    coroutines.Remove(c);
-        }
-    }
-
-    public sealed class WaitForSeconds
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) => this.seconds = seconds;
-    }
+	// One frame: Start where it has not run, Update, then the coroutines that are due.
+	internal static void Frame()
+	{
+		var behaviours = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
+		foreach (var b in behaviours.Where(b => !b.started))
+		{
+			b.started = true;
+			if (b.Call("Start") is IEnumerator routine) b.StartCoroutine(routine);
+		}
+		foreach (var b in behaviours) b.Call("Update");
+		foreach (var c in coroutines.ToArray())
+			if (c.frame < Time.frameCount && c.resumeAt <= Time.time && c.owner.gameObject.activeInHierarchy && !Step(c))
+				coroutines.Remove(c);
+	}
 }
