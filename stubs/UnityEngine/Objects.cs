@@ -210,7 +210,7 @@ public class MonoBehaviour : Behaviour
 	// One frame: Start where it has not run, Update, then the coroutines that are due.
 	internal static void Frame()
 	{
-		var behaviours = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
+		var behaviours = FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
 		foreach (var b in behaviours.Where(b => !b.started))
 		{
 			b.started = true;
