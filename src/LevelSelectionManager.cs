@@ -52,8 +52,8 @@ public class LevelSelectionManager : MonoBehaviour {
 			menuItemLocation.localScale = buttonPrefabLocation.localScale;
 
 			Text text = newItem.GetComponentInChildren<Text>();
-			// The label counts from 1 on each call; levelNumber is the level the button loads.
-			text.text = (itterator + 1).ToString();
+			// The label and levelNumber are the level the button loads.
+			text.text = (i + 1).ToString();
 			LevelButton button = newItem.GetComponent<LevelButton>();
 			Debug.Log(button);
 			button.levelNumber = i + 1;

@@ -72,6 +72,7 @@ public class GameTests
 		Assert.Equal((1, false), (PlayerPrefs.GetInt("ZoneZone2"), Find("Zone2", "UnlockNow").activeSelf));
 		Play("click Zone2");
 		Assert.Equal(new[] { true, false, true, true, true, true }, LevelButtons().Select(b => b.lockedSprite.activeSelf));
+		Assert.Equal("8", LevelButtons()[1].GetComponentInChildren<Text>().text);
 	}
 
 	[Fact]
