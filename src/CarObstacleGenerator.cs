@@ -7,7 +7,7 @@ public class CarObstacleGenerator : MonoBehaviour
     public GameObject[] cars;
     void Start()
     {
-        StartCoroutine(CR_CreateVehilces());
+        StartCoroutine(CR_CreateVehicles());
         
     }
     public void CreateCar()
@@ -24,11 +24,11 @@ public class CarObstacleGenerator : MonoBehaviour
     /// Spawns one car every half second for as long as this component runs; each pass starts the
     /// next pass.
     /// </summary>
-    IEnumerator CR_CreateVehilces()
+    IEnumerator CR_CreateVehicles()
     {
         yield return new WaitForSeconds(0.5f);
         CreateCar();
-        StartCoroutine(CR_CreateVehilces());
+        StartCoroutine(CR_CreateVehicles());
     }
 
 }

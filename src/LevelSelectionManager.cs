@@ -71,9 +71,9 @@ public class LevelSelectionManager : MonoBehaviour {
 	/// Capturing this parameter gives each button its own level number; capturing the loop's i
 	/// would share one counter.
 	/// </summary>
-	private Button AddLevelButtonEvent(Button button, int numOfLevels) {
+	private Button AddLevelButtonEvent(Button button, int levelNumber) {
 		button.gameObject.GetComponent<Button>().onClick.AddListener(delegate() {
-			LoadSceneLevel(numOfLevels.ToString());
+			LoadSceneLevel(levelNumber.ToString());
 		});
 		return button;
 	}

@@ -7,24 +7,24 @@ public class StarScoreManager : MonoBehaviour {
         this.levelSelectionManager = this.GetComponent<LevelSelectionManager>();
     }
 
-    public void UpdateStarsState(int from, int too) {
+    public void UpdateStarsState(int from, int to) {
         int sum = 0;
 
-        for (int i = from; i < too; i++) {
+        for (int i = from; i < to; i++) {
             var score = Singleton<SaveAndLoad>.Instance.GetScoreForLevel(i+1);
             var scoreMax = Singleton<SaveAndLoad>.Instance.GetScoreMaxForLevel(i+1);
             
             var starAmount = CalculateStars(score, scoreMax);
             Transform[] allTransforms = levelSelectionManager.levelButtons[i].transform.GetComponentsInChildren<Transform>();
-            Transform starTransfom = null;
+            Transform starTransform = null;
             // The last child tagged Stars wins.
             foreach (Transform child in allTransforms)
                 if (child.tag == "Stars")
-                    starTransfom = child;
+                    starTransform = child;
 
             Transform[] starsToOperateOn = new Transform[3];
-            for(int j = 0; j < starTransfom.childCount; j++) {
-                starsToOperateOn[j] = starTransfom.GetChild(j);
+            for(int j = 0; j < starTransform.childCount; j++) {
+                starsToOperateOn[j] = starTransform.GetChild(j);
             }
 
             UpdateStarsUI(starsToOperateOn, starAmount);
