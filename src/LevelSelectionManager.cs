@@ -32,8 +32,6 @@ public class LevelSelectionManager : MonoBehaviour {
 		SceneManager.LoadScene(levelToLoad);
 	}
 	private GameObject[] InitialiseButtons(GameObject prefab, int startFrom, int numItems) {
-		int itterator = 0;
-
 		// Indexed by i, so slots below startFrom stay null; e.g. (2, 5) fills slots 2 to 4.
 		GameObject[] newItems = new GameObject[numItems];
 		for(int i = startFrom; i < numItems; i++) {
@@ -61,7 +59,6 @@ public class LevelSelectionManager : MonoBehaviour {
 			AddLevelButtonEvent(newItem.GetComponent<Button>(), i+1);
 
 			newItems[i] = newItem;
-			itterator++;
 		}
 		return newItems;
 	}

@@ -7,6 +7,6 @@ public class Rotate : MonoBehaviour
 
     void Update () {
         // Spins about the local X axis at speed degrees per second, whatever the frame rate.
-        rotationObject.transform.Rotate(speed * Time.deltaTime, 00, 00);
+        rotationObject.transform.Rotate(speed * Time.deltaTime, 0, 0);
     }
 }
