@@ -36,7 +36,7 @@ public class LevelSelectionManager : MonoBehaviour {
 		GameObject[] newItems = new GameObject[numItems];
 		for(int i = startFrom; i < numItems; i++) {
 			//instantiate prefab objects into the scene for each level
-			GameObject newItem = Instantiate(prefab) as GameObject;
+			GameObject newItem = Instantiate(prefab);
 
 			// Set the instantiated menu objects parent to be the parentObject
 			newItem.transform.SetParent(parentObject);

@@ -15,10 +15,10 @@ public class Object
 	public virtual string name { get; set; }
 
 	// Copies the hierarchy; references into it point at the copies, and each copy starts fresh.
-	public static Object Instantiate(Object original)
+	public static T Instantiate<T>(T original) where T : Object
 	{
 		var map = new Dictionary<Object, Object>();
-		var copy = Copy((GameObject)original, map);
+		var copy = Copy(original as GameObject, map);
 		foreach (var made in map.Values)
 			for (var type = made.GetType(); type != typeof(Object); type = type.BaseType)
 				foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
@@ -30,13 +30,13 @@ public class Object
 		copy.name = original.name + "(Clone)";
 		copy.transform.parent = null;
 		GameObject.Wake(copy);
-		return copy;
+		return copy as T;
 	}
 
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 	{
-		var copy = (GameObject)Instantiate(original);
-		copy.transform.position = position;
+		var copy = Instantiate(original);
+		(copy as GameObject).transform.position = position;
 		return copy;
 	}
 
