@@ -14,10 +14,10 @@ public class CarObstacleGenerator : MonoBehaviour
     {
         // Integer Random.Range excludes its upper bound, so every start point can be picked; an
         // empty array throws.
-        Transform temp = StartPos[Random.Range(0, StartPos.Length)].transform;
-       GameObject t = Instantiate(cars[Random.Range(0, cars.Length)], temp.position, Quaternion.identity);
-        t.transform.eulerAngles = new Vector3(-90, 0, 0);
-        t.transform.eulerAngles = temp.eulerAngles;
+        Transform startPoint = StartPos[Random.Range(0, StartPos.Length)].transform;
+       GameObject car = Instantiate(cars[Random.Range(0, cars.Length)], startPoint.position, Quaternion.identity);
+        car.transform.eulerAngles = new Vector3(-90, 0, 0);
+        car.transform.eulerAngles = startPoint.eulerAngles;
 
     }
     /// <summary>
